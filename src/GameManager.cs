@@ -72,6 +72,7 @@ public class GameManager : MonoBehaviour {
         Instance = this;
         _storageController = new StorageController();
         new PlayerProgress(_storageController); // "Instantiate" player progress.
+        new PopupManager();
         _state = GameState.Inactive;
         _ballLaunched = false;
         _achievements = new AchievementsManager();
@@ -156,6 +157,9 @@ public class GameManager : MonoBehaviour {
         if (PlayerProgress.Instance.GetPlayerData().BestScore < score) {
             PlayerProgress.Instance.GetPlayerData().BestScore = score;
         }
+        if (score >= DistanceGoalManager.DistanceToUnlockNewWorld) {
+            PlayerProgress.Instance.GetPlayerData().HasUnlockedNewWorld = true;
+        }
 
         SaveProgress();
 
@@ -200,6 +204,9 @@ public class GameManager : MonoBehaviour {
         Upgrades.Instance.IncrementMoney(moneyIncrement);
 
         PlayerProgress.Instance.GetPlayerData().GamesPlayed++;
+        if (_goalManager.HasFulfilledGoal()) {
+            _goalManager.IncrementGoalStep();
+        }
         SaveProgress();
 
         DOTween.Sequence().AppendInterval(0.4f).AppendCallback(() => {

@@ -1,8 +1,5 @@
-using cyravia.Web;
-using MiniJSON;
 using UnityEngine;
 using UnityEngine.Purchasing;
-using VisualMaterials.Utilities;
 
 /// <summary>
 /// Failures carry Unity IAP reason enums; successes pass only the product id.

@@ -64,7 +64,7 @@ public class LauncherDirectionManager : MonoBehaviour
         }
     }
 
-    public void UpdateBallSkin(GameObject ballSkin, bool isPreview)
+    public void UpdateBallSkin(GameObject ballSkin, bool isPreview = false)
     {
         foreach (Transform child in _ballSkinContainer)
         {

@@ -1,5 +1,3 @@
-using RSG;
-
 namespace Voodoo.Sauce.Internal.Ads
 {
 	/// <summary>

@@ -1,8 +1,5 @@
 using UnityEngine;
-using Voodoo.Sauce.Internal.CrossPromo.Campaign;
 using Voodoo.Sauce.Internal.CrossPromo.RestClient;
-using Voodoo.Sauce.Internal.Metrics;
-using VoodooLog = Voodoo.Sauce.Internal.VoodooLog;
 
 #if UNITY_EDITOR
 using UnityEditor;

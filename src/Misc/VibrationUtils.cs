@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace Misc
+{
+    public static class VibrationUtils
+    {
+        public static void Vibrate()
+        {
+            Handheld.Vibrate();
+        }
+    }
+}
