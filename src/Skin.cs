@@ -39,7 +39,7 @@ public class Skin : MonoBehaviour
 
     public void MarkAsSeen()
     {
-        if (!_isNew)
+        if (!IsNew())
         {
             return;
         }
