@@ -12,8 +12,9 @@ using Gameplay.World;
 using Misc;
 using DG.Tweening;
 using Gameplay;
+using UnityEngine.Purchasing;
 
-public class GameManager : MonoBehaviour {
+public class GameManager : MonoBehaviour, IPurchaseDelegate {
 
     public enum GameState {
         Inactive,
@@ -22,6 +23,7 @@ public class GameManager : MonoBehaviour {
     }
 
     public static GameManager Instance;
+    private const string NoAdsProductId = "com.example.ballsjourney.iap.noads";
 
     #region UnityInspector
     [Header("Visuals")]
@@ -77,6 +79,7 @@ public class GameManager : MonoBehaviour {
         _ballLaunched = false;
         _achievements = new AchievementsManager();
         _fastForwardButton.gameObject.SetActive(false);
+        VoodooSauce.SetPurchaseDelegate(this);
     }
 
     private void Start() {
@@ -263,12 +266,13 @@ public class GameManager : MonoBehaviour {
     }
 
     public void HidePurchaseButtons() {
+        _purchaseButtonsGroup.SetActive(false);
     }
 
     public void OnPurchaseButtonTriggered() {
         SoundsManager.Instance.Play(SoundsManager.Instance.ButtonClick);
         PurchasePopupPreloader.Instance.Show();
-        VoodooSauce.Purchase("com.example.ballsjourney.iap.noads");
+        VoodooSauce.Purchase(NoAdsProductId);
     }
 
     public void OnRestorePurchaseButtonTriggered() {
@@ -279,6 +283,30 @@ public class GameManager : MonoBehaviour {
     #region VisualCallbacks
     public void OnGDPRButton() {
         VoodooSauce.ShowGDPRSettings(null);
+    }
+    #endregion
+    #region PurchaseCallbacks
+    public void OnInitializeSuccess() {
+        Debug.Log("Purchasing initialised");
+    }
+
+    public void OnInitializeFailure(InitializationFailureReason reason) {
+        Debug.Log("Purchasing initialisation failed: " + reason);
+    }
+
+    public void OnPurchaseComplete(string productId) {
+        PurchasePopupPreloader.Instance.Hide();
+        if (productId == NoAdsProductId) {
+            HidePurchaseButtons();
+        } else {
+            SkinsManager.Instance.OnSkinPurchaseComplete();
+        }
+    }
+
+    public void OnPurchaseFailure(string productId, PurchaseFailureReason reason) {
+        PurchasePopupPreloader.Instance.Hide();
+        SkinsManager.Instance.AbortSkinPurchaseRequest();
+        Debug.Log("Purchase of " + productId + " failed: " + reason);
     }
     #endregion
 }

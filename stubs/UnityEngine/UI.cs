@@ -1,7 +1,6 @@
 // Stand-in for Unity's UI package (UnityEngine.UI), its events and drag interfaces: widgets that
 // hold their state, a button whose listeners run, a scroll rect whose velocity moves its content
 // and decays, and a horizontal layout that places its children.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.Events
@@ -10,9 +9,18 @@ namespace UnityEngine.Events
 
     public class UnityEvent
     {
-        public void AddListener(UnityAction call) => throw new NotImplementedException();
-        public void RemoveListener(UnityAction call) => throw new NotImplementedException();
-        public void Invoke() => throw new NotImplementedException();
+        private readonly List<UnityAction> _calls = new List<UnityAction>();
+
+        public void AddListener(UnityAction call) => _calls.Add(call);
+        public void RemoveListener(UnityAction call) => _calls.Remove(call);
+
+        public void Invoke()
+        {
+            foreach (var call in _calls.ToArray())
+            {
+                call();
+            }
+        }
     }
 }
 
@@ -76,6 +84,17 @@ namespace UnityEngine.UI
         public RectTransform content { get; set; }
         public Vector2 velocity { get; set; }
         public float decelerationRate { get; set; } = 0.135f;
+
+        private void Update()
+        {
+            var dt = Time.unscaledDeltaTime;
+            var p = content.localPosition;
+            p.x += velocity.x * dt;
+            p.y += velocity.y * dt;
+            content.localPosition = p;
+            var v = velocity * Mathf.Pow(decelerationRate, dt);
+            velocity = new Vector2(Mathf.Abs(v.x) < 1 ? 0 : v.x, Mathf.Abs(v.y) < 1 ? 0 : v.y);
+        }
     }
 
     /// <summary>Places its active children in a row centred on its own origin, as laid out each frame.</summary>
@@ -83,10 +102,40 @@ namespace UnityEngine.UI
     {
         public RectOffset padding { get; } = new RectOffset();
         public float spacing { get; set; }
+
+        private void LateUpdate() => Layout();
+
+        internal void Layout()
+        {
+            var children = new List<Transform>();
+            foreach (Transform child in transform)
+            {
+                if (child && child.gameObject.activeSelf)
+                {
+                    children.Add(child);
+                }
+            }
+            var x = 0f;
+            foreach (var child in children)
+            {
+                x += Width(child) + spacing;
+            }
+            x = -(x - spacing) / 2;
+            foreach (var child in children)
+            {
+                var p = child.localPosition;
+                p.x = x + Width(child) / 2;
+                child.localPosition = p;
+                x += Width(child) + spacing;
+            }
+        }
+
+        private static float Width(Transform t) => t is RectTransform r ? r.sizeDelta.x : 0;
     }
 
     public static class LayoutRebuilder
     {
-        public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) => throw new NotImplementedException();
+        public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) =>
+            layoutRoot.GetComponent<HorizontalLayoutGroup>()?.Layout();
     }
 }
