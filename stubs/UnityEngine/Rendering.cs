@@ -7,12 +7,24 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         /// <summary>The first active camera.</summary>
-        public static Camera main => throw new NotImplementedException();
+        public static Camera main => Array.Find(FindObjectsOfType<Camera>(), c => c.enabled);
         public float orthographicSize { get; set; } = 5f;
         public float aspect => (float)Screen.width / Screen.height;
         public Color backgroundColor { get; set; }
-        public Vector3 WorldToScreenPoint(Vector3 position) => throw new NotImplementedException();
-        public Vector3 ScreenToWorldPoint(Vector3 position) => throw new NotImplementedException();
+        /// <summary>Orthographic: screen (0,0) is the bottom left of the view; z is kept.</summary>
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            Vector3 c = transform.position;
+            float h = orthographicSize, w = h * aspect;
+            return new Vector3((position.x - c.x + w) / (2 * w) * Screen.width, (position.y - c.y + h) / (2 * h) * Screen.height, position.z);
+        }
+
+        public Vector3 ScreenToWorldPoint(Vector3 position)
+        {
+            Vector3 c = transform.position;
+            float h = orthographicSize, w = h * aspect;
+            return new Vector3(c.x - w + position.x / Screen.width * 2 * w, c.y - h + position.y / Screen.height * 2 * h, position.z);
+        }
     }
 
     /// <summary>A blank placeholder sprite of a given size in world units.</summary>
@@ -28,7 +40,14 @@ namespace UnityEngine
         public Color color { get; set; } = Color.white;
         public int sortingOrder { get; set; }
         /// <summary>The sprite's bounds placed and scaled by the transform.</summary>
-        public Bounds bounds => throw new NotImplementedException();
+        public Bounds bounds
+        {
+            get
+            {
+                var s = sprite is null ? Vector3.zero : Vector3.Scale(sprite.bounds.size, transform.lossyScale);
+                return new Bounds(transform.position, new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z)));
+            }
+        }
     }
 
     public class ParticleSystem : Component
@@ -47,20 +66,23 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        public void SetTrigger(string name) => throw new NotImplementedException();
-        public void Rebind() => throw new NotImplementedException();
+        internal string _trigger;
+        public void SetTrigger(string name) => _trigger = name;
+        public void Rebind() => _trigger = null;
     }
 
     public class AudioSource : Behaviour
     {
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
-        public void Play() => throw new NotImplementedException();
+        internal int _plays;
+        public void Play() => _plays++;
     }
 
     public static class Handheld
     {
-        public static void Vibrate() => throw new NotImplementedException();
+        internal static int _vibrations;
+        public static void Vibrate() => _vibrations++;
     }
 
     public class Canvas : Behaviour { }
