@@ -19,6 +19,7 @@ public class GameplayTests : GameTest
             {
                 EngineLoop.Frame();
             }
+            Assert.Equal(0, GameObject.Find("Hills0").GetComponent<SpriteRenderer>().color.a, 3); // the parallax faded out
         }
 
         var ball = Find<PlayerManager>();
@@ -35,6 +36,12 @@ public class GameplayTests : GameTest
         var scoreText = GameObject.Find("ScoreText");
         Assert.Equal("250", Text("GoalText"));
         Shoot(50);
+        while (!Active("FastForwardButton"))
+        {
+            EngineLoop.Frame();
+        }
+        Click("FastForwardButton");
+        Assert.Equal(2.5f, Time.timeScale);
         PlayUntilOver();
 
         var score = int.Parse(scoreText.GetComponent<UnityEngine.UI.Text>().text.Replace("ft", ""), NumberStyles.AllowThousands, CultureInfo.InvariantCulture);
