@@ -115,20 +115,18 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) => SetString(key, value.ToString("R", Invariant));
         public static string GetString(string key, string defaultValue = "") => Prefs.TryGetValue(key, out var v) ? v : defaultValue;
 
-        /// <summary>Written to the file at once.</summary>
+        /// <summary>Written to the file at once, so the host's end of input loses nothing.</summary>
         public static void SetString(string key, string value)
         {
-            Prefs[key] = value;
-            Save();
+            var prefs = Prefs;
+            prefs[key] = value;
+            File.WriteAllText(_path, JsonSerializer.Serialize(prefs));
         }
 
         public static bool HasKey(string key) => Prefs.ContainsKey(key);
 
-        public static void Save()
-        {
-            var prefs = Prefs;
-            File.WriteAllText(_path, JsonSerializer.Serialize(prefs));
-        }
+        /// <summary>Every Set has already written the file.</summary>
+        public static void Save() { }
     }
 
     public static class JsonUtility
