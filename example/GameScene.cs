@@ -164,6 +164,8 @@ public static class GameScene
         var goalManager = Add<DistanceGoalManager>(goal, ("_goalText", Label("GoalText", goal.transform)),
             ("_goalProgressBar", Obj("GoalProgressBar", goal.transform).AddComponent<Slider>()), ("_goalReachedDisplay", goalReached));
         Btn("SwitchWorldButton", hud, game.OnSwitchWorldButtonTriggered);
+        Btn("ResetUpgradesButton", hud, ui.OnResetUpgradesButtonTriggered);
+        Btn("GetRichButton", hud, ui.OnGetRichButtonTriggered);
         var purchaseButtons = Obj("PurchaseButtons", hud);
         Btn("NoAdsButton", purchaseButtons.transform, game.OnPurchaseButtonTriggered);
         Btn("RestoreButton", purchaseButtons.transform, game.OnRestorePurchaseButtonTriggered);

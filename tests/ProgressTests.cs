@@ -30,9 +30,13 @@ public class ProgressTests : GameTest
         Assert.Equal("450", Text("MoneyText"));
         Assert.Contains("VoodooSauce: TrackCustomEvent Upgrade Bought {Upgrade=Offline Earnings, Level=1}", LogLines("VoodooSauce: TrackCustomEvent"));
 
-        Find<InGameUi>().OnResetUpgradesButtonTriggered();
+        Click("ResetUpgradesButton");
         Assert.Equal((0, 0, 0, 0, 0.0), (Data.ThrowLevel, Data.AirSpeedLevel, Data.BouncinessLevel, Data.OfflineEarningsLevel, Data.Money));
         Assert.Equal("LEVEL 1", Text("ThrowLevelText"));
+
+        Click("GetRichButton");
+        Load();
+        Assert.Equal(999999999, Upgrades.Instance.GetMoney());
     }
 
     [Fact]
