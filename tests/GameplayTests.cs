@@ -77,6 +77,22 @@ public class GameplayTests : GameTest
     }
 
     [Fact]
+    public void NewBestShowsOnceTheScorePassesTheKeptBestWhereItsMarkerStands()
+    {
+        Data.BestScore = 100;
+        GameManager.Instance.SaveProgress();
+        Load();
+        Shoot(50);
+        for (var score = 0; score <= 100;)
+        {
+            EngineLoop.Frame();
+            score = int.Parse(Text("ScoreText").Replace("ft", ""));
+            Assert.Equal(score > 100, Active("NewBestText"));
+        }
+        Assert.Equal(Find<PlanetManager>().transform.position.x, GameObject.Find("BestMarker(Clone)").transform.position.x, 1f);
+    }
+
+    [Fact]
     public void TheSpringThrowsTheBallUpAndTheWaterEndsTheGame()
     {
         Shoot(30);

@@ -34,14 +34,14 @@ namespace Gameplay.World
             _playerStartPosition = player.transform.position.x;
         }
 
-        void Update()
+        void FixedUpdate()
         {
             if (_player == null)
             {
                 return;
             }
     
-            float currentDistance = _player.position.x - _playerStartPosition;
+            float currentDistance = Mathf.Floor((_player.position.x - _playerStartPosition) * 4);
             if (currentDistance > _currentBest)
             {
                 _currentBest = currentDistance;
@@ -64,7 +64,7 @@ namespace Gameplay.World
         private void DisplayBestScoreMarker()
         {
             float worldCircumference =  Mathf.PI * 2 * _planetRadius;
-            float angle = (_bestDistanceAtStartup % worldCircumference) / worldCircumference * -360 + 90;
+            float angle = (_bestDistanceAtStartup / 4 % worldCircumference) / worldCircumference * -360 + 90;
             PlanetManager planet = FindObjectOfType<PlanetManager>();
             Vector3 planetPosition = planet.transform.position;
             _bestMarker = Instantiate(_bestGameObject,
