@@ -94,6 +94,18 @@ public class ProgressTests : GameTest
     }
 
     [Fact]
+    public void OfflineEarningsUpgradedInTheSecondWorldAreGivenThere()
+    {
+        Data.CurrentWorld = 1;
+        Data.OfflineEarnings2 = 1;
+        Data.LatestTimeStamp -= 1005;
+        GameManager.Instance.SaveProgress();
+        Load();
+        Click("CollectButton");
+        Assert.Equal((80.0, 0.0), (Data.Money2, Data.Money));
+    }
+
+    [Fact]
     public void WithoutAdsTheDoubleRewardSaysNoVideoIsAvailable()
     {
         Environment.SetEnvironmentVariable("AD_FILL", "0");

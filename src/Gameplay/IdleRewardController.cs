@@ -58,7 +58,7 @@ namespace Gameplay {
                 _checkedForPlayerStats = true;
             }
 
-            if (PlayerProgress.Instance.GetPlayerData().OfflineEarningsLevel <= 0 || previousTime > currentTime) { // Same time stamp could happen if no time elapsed :-)
+            if (Upgrades.Instance.GetOfflineEarnings() <= 0 || previousTime > currentTime) { // Same time stamp could happen if no time elapsed :-)
                 Debug.Log("No reward for the player.");
                 return;
             }
