@@ -56,7 +56,7 @@ public class MyAdsManager : MonoBehaviour
             if (!this.IsAdsAvailable(adsType))
             {
                 this.RequestAds(adsType);
-                callback(adsType, false);
+                callback?.Invoke(adsType, false);
             }
             else
             {
@@ -68,7 +68,7 @@ public class MyAdsManager : MonoBehaviour
             }
         } catch (Exception e) {
             // Any exception reports the ad as not shown.
-            callback(adsType, false);
+            callback?.Invoke(adsType, false);
         }
     }
 
@@ -120,7 +120,7 @@ public class MyAdsManager : MonoBehaviour
         {
             return;
         }
-        callback((eMyAdsTypes)adsTypeInt, true);
+        callback?.Invoke((eMyAdsTypes)adsTypeInt, true);
     }
 
     // call this method if it hasn't shown ads
@@ -131,6 +131,6 @@ public class MyAdsManager : MonoBehaviour
         {
             return;
         }
-        callback((eMyAdsTypes)adsTypeInt, false);
+        callback?.Invoke((eMyAdsTypes)adsTypeInt, false);
     }
 }

@@ -105,6 +105,7 @@ public class SkinsManager : MonoBehaviour
     public void ResetCurrentSkins()
     {
         _isPreviewing = false;
+        StopAllCoroutines();
         SetSkin(Data.PlayerProgress.Instance.GetPlayerData().CurrentLauncherSkin, Skin.SkinType.Launcher);
     SetSkin(Data.PlayerProgress.Instance.GetPlayerData().CurrentBallSkin, Skin.SkinType.Ball);
 }

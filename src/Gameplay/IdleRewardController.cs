@@ -38,6 +38,7 @@ namespace Gameplay {
 
         #region UnityMethods
         private float _flushCooldown;
+        private ParticleSystem _starParticlesInstance;
 
         public void CheckAndDisplayIdleReward() {
             double previousTime = PlayerProgress.Instance.GetPlayerData().LatestTimeStamp;
@@ -48,7 +49,7 @@ namespace Gameplay {
                 System.DateTime dateTime = new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
                 dateTime = dateTime.AddSeconds(previousTimeStamp);
 
-                if (dateTime.Date != System.DateTime.Today) {
+                if (dateTime.ToLocalTime().Date != System.DateTime.Today) {
                     Debug.Log("Last session was another day!");
                     PlayerProgress.Instance.GetPlayerData().DaysSpentPlaying++;
                     GameManager.Instance.SaveProgress();
@@ -115,7 +116,7 @@ namespace Gameplay {
         private void ShowRewardPopup() {
             _rewardLabel.text = BigNumberFormatter.MinifyNumber(_reward);
             _popup.gameObject.SetActive(true);
-            Instantiate(_starParticles, GetCameraCenter(), _starParticles.transform.rotation, world );
+            _starParticlesInstance = Instantiate(_starParticles, GetCameraCenter(), _starParticles.transform.rotation, world );
         }
 
         #region ButtonCallbacks
@@ -163,7 +164,7 @@ namespace Gameplay {
             GameManager.Instance.SaveProgress();
             FindObjectOfType<InGameUi>().UpdateButtons();
             _popup.gameObject.SetActive(false);
-            _starParticles.gameObject.SetActive(false);
+            _starParticlesInstance.gameObject.SetActive(false);
             Instantiate(_coinsParticles, GetCameraCenter(), _coinsParticles.transform.rotation, world);
         }
 
