@@ -16,7 +16,7 @@ public class DistanceGoalManager : MonoBehaviour {
 
     private int _goalStep;
     private int _currentDistance;
-    private bool _hasGoalReachedBeenDisaplayed;
+    private bool _hasGoalReachedBeenDisplayed;
 
     private void Start() {
         _goalStep = PlayerProgress.Instance.GetPlayerData().CurrentGoalStep;
@@ -31,8 +31,8 @@ public class DistanceGoalManager : MonoBehaviour {
 
         _goalProgressBar.value = GetGoalCompletion();
 
-        if (HasFulfilledGoal() && !_hasGoalReachedBeenDisaplayed) {
-            _hasGoalReachedBeenDisaplayed = true;
+        if (HasFulfilledGoal() && !_hasGoalReachedBeenDisplayed) {
+            _hasGoalReachedBeenDisplayed = true;
             _goalReachedDisplay.SetActive(true);
         }
     }

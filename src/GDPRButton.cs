@@ -6,9 +6,9 @@ public class GDPRButton : MonoBehaviour
 	{
 		// The button is shown only when the SDK reports that GDPR applies, and hidden otherwise.
 		VoodooSauce.RequestGdprApplicability(
-    is_applicable =>
+    isApplicable =>
     {
-        if (is_applicable)
+        if (isApplicable)
         {
             this.gameObject.SetActive(true);
         }

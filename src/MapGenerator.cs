@@ -14,8 +14,8 @@ public class MapGenerator : MonoBehaviour
     {
 Vector2 brickSize = _floorBrick.GetComponent<SpriteRenderer>().bounds.size;
     float radius = PlanetRadius - brickSize.y;
-            float circonference = PlanetRadius * 2 * Mathf.PI;
-            for (float t = circonference; t > 0; t -= brickSize.x * 1.9f)
+            float circumference = PlanetRadius * 2 * Mathf.PI;
+            for (float t = circumference; t > 0; t -= brickSize.x * 1.9f)
             {
                 float angle = t / radius;
                 Instantiate(_floorBrick,

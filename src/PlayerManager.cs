@@ -51,7 +51,7 @@ public class PlayerManager : MonoBehaviour
         _body.drag *= Gameplay.Upgrades.Instance.GetLinearDragForCurrentLevel();
         var material = new PhysicsMaterial2D
         {
-            bounciness = _body.sharedMaterial.bounciness + Gameplay.Upgrades.Instance.GetBouncinessIncrementForcurrentLevel(),
+            bounciness = _body.sharedMaterial.bounciness + Gameplay.Upgrades.Instance.GetBouncinessIncrementForCurrentLevel(),
             friction = _body.sharedMaterial.friction,
         };
         _body.sharedMaterial = material;

@@ -219,7 +219,7 @@ private void SetSkin(string skinId, Skin.SkinType skinType)
         return _currentBallSkin;
     }
 
-    public Skin GetCurrentLauncherskin()
+    public Skin GetCurrentLauncherSkin()
     {
         return _currentLauncherSkin;
     }

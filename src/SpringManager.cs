@@ -28,10 +28,10 @@ public class SpringManager : MonoBehaviour
             _isCoolingDown = true;
             _animator.SetTrigger("AnimateSpring");
             Instantiate(_springParticles, transform.position, transform.rotation, transform);
-            Rigidbody2D rgdb = player.GetComponent<Rigidbody2D>();
-            Vector2 velocity = rgdb.velocity;
-            rgdb.velocity = Vector2.zero;
-            rgdb.AddForce(Vector2.Reflect(velocity, Vector2.up) * 0.66f + (Vector2.up + Vector2.up + Vector2.right) * SpringForce, ForceMode2D.Impulse);
+            Rigidbody2D body = player.GetComponent<Rigidbody2D>();
+            Vector2 velocity = body.velocity;
+            body.velocity = Vector2.zero;
+            body.AddForce(Vector2.Reflect(velocity, Vector2.up) * 0.66f + (Vector2.up + Vector2.up + Vector2.right) * SpringForce, ForceMode2D.Impulse);
             StartCoroutine(CoolDownDelay());
         }
     }

@@ -56,7 +56,7 @@ public class ProgressTests : GameTest
         Assert.Equal(5 + 4.5f + 4.05f, upgrades.GetThrowForceIncrementForCurrentLevel(), 4);
         Assert.Equal(0.92f * 0.92f, upgrades.GetLinearDragForCurrentLevel(), 4);
         Assert.Equal(1.015f * 1.015f, upgrades.GetForceFactorForCurrentLevel(), 4);
-        Assert.Equal(0.05f * (0.9f + 0.81f), upgrades.GetBouncinessIncrementForcurrentLevel(), 4);
+        Assert.Equal(0.05f * (0.9f + 0.81f), upgrades.GetBouncinessIncrementForCurrentLevel(), 4);
         Assert.Equal(0.32f, upgrades.GetOfflineEarningsPerSecond(), 4);
 
         upgrades.IncrementMoney(50);

@@ -59,7 +59,7 @@ namespace Gameplay {
                 _checkedForPlayerStats = true;
             }
 
-            if (Upgrades.Instance.GetOfflineEarnings() <= 0 || previousTime > currentTime) { // Same time stamp could happen if no time elapsed :-)
+            if (Upgrades.Instance.GetOfflineEarningsLevel() <= 0 || previousTime > currentTime) { // Same time stamp could happen if no time elapsed :-)
                 Debug.Log("No reward for the player.");
                 return;
             }
@@ -106,8 +106,8 @@ namespace Gameplay {
 
         #region PublicMethods
         private int GetCurrentTime() {
-			DateTime ot = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-			int secondsSinceStart = (int)(DateTime.UtcNow - ot).TotalSeconds;
+			DateTime epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+			int secondsSinceStart = (int)(DateTime.UtcNow - epoch).TotalSeconds;
             return secondsSinceStart;
         }
         #endregion

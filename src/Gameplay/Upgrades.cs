@@ -26,7 +26,7 @@ namespace Gameplay
         {
             return Data.PlayerProgress.Instance.GetPlayerData().CurrentWorld <= 0 ? Data.PlayerProgress.Instance.GetPlayerData().BouncinessLevel : Data.PlayerProgress.Instance.GetPlayerData().BouncinessLevel2;
         }
-        public int GetOfflineEarnings()
+        public int GetOfflineEarningsLevel()
         {
             return Data.PlayerProgress.Instance.GetPlayerData().CurrentWorld <= 0 ? Data.PlayerProgress.Instance.GetPlayerData().OfflineEarningsLevel : Data.PlayerProgress.Instance.GetPlayerData().OfflineEarnings2;
         }
@@ -122,7 +122,7 @@ namespace Gameplay
         
         public double GetOfflineEarningsUpgradePrice()
         {
-            return Math.Truncate(GetPriceForLevel(GetOfflineEarnings() ) * 2.5f);
+            return Math.Truncate(GetPriceForLevel(GetOfflineEarningsLevel() ) * 2.5f);
         }
 
         private double GetPriceForLevel(int level)
@@ -153,7 +153,7 @@ namespace Gameplay
             return Mathf.Pow(1.015f, GetAirSpeedLevel());
         }
         
-        public float GetBouncinessIncrementForcurrentLevel()
+        public float GetBouncinessIncrementForCurrentLevel()
         {
             float result = 0;
             for (int i = GetBouncinessLevel(); i> 0; i--)
@@ -166,7 +166,7 @@ namespace Gameplay
 
         public float GetOfflineEarningsPerSecond()
         {
-            return 0.08f * GetOfflineEarnings();
+            return 0.08f * GetOfflineEarningsLevel();
         }
     
         public void ResetEverything()

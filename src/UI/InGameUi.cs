@@ -121,7 +121,7 @@ namespace UI
             _throwUpgradeText.text = string.Format(_levelBaseString, Upgrades.Instance.GetThrowForceLevel() + 1);
             _airSpeedUpgradeText.text = string.Format(_levelBaseString, Upgrades.Instance.GetAirSpeedLevel() + 1);
             _bouncinessUpgradeText.text = string.Format(_levelBaseString, Upgrades.Instance.GetBouncinessLevel() + 1);
-            _offlineEarningsText.text = string.Format(_levelBaseString, Upgrades.Instance.GetOfflineEarnings() + 1);
+            _offlineEarningsText.text = string.Format(_levelBaseString, Upgrades.Instance.GetOfflineEarningsLevel() + 1);
 
             var money = Upgrades.Instance.GetMoney();
             // Money equal to the price is enough to buy.

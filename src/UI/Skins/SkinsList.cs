@@ -19,7 +19,7 @@ namespace UI.Skins
             var skins = SkinsManager.Instance.GetSkinsListForType(_type);
             var current = _type == Skin.SkinType.Ball
                 ? SkinsManager.Instance.GetCurrentBallSkin()
-                : SkinsManager.Instance.GetCurrentLauncherskin();
+                : SkinsManager.Instance.GetCurrentLauncherSkin();
             var items = new SkinItemData[skins.Count];
             SkinItemData currentItem = null;
             for (var i = 0; i < items.Length; i++)
