@@ -20,7 +20,7 @@ public class CameraManager : MonoBehaviour {
 
     private void Awake() {
         _camera = Camera.main;
-		if ((((float)Screen.width) / ((float)Screen.height * 1f)) < 1.5f) {
+		if ((float)Screen.width / Screen.height < 1.5f) {
 			_camera.orthographicSize = 9.53f;
 		}
         _startingPosition = transform.position;

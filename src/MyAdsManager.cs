@@ -62,8 +62,7 @@ public class MyAdsManager : MonoBehaviour
             {
                 using (var playerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
                 {
-                    int adsTypeInt = (int)adsType;
-                    playerClass.CallStatic("showAds", adsTypeInt);
+                    playerClass.CallStatic("showAds", (int)adsType);
                 }
             }
         } catch (Exception e) {
@@ -89,8 +88,7 @@ public class MyAdsManager : MonoBehaviour
         try {
             using(var playerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             {
-                int adsTypeInt = (int)adsType;
-                return playerClass.CallStatic<bool>("isAdsAvailable", adsTypeInt);
+                return playerClass.CallStatic<bool>("isAdsAvailable", (int)adsType);
             }
         } catch (Exception e) {
             return false;
@@ -102,8 +100,7 @@ public class MyAdsManager : MonoBehaviour
         try {
             using(var playerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             {
-                int adsTypeInt = (int)adsType;
-                return playerClass.CallStatic<bool>("requestAds", adsTypeInt);
+                return playerClass.CallStatic<bool>("requestAds", (int)adsType);
             }
         } catch (Exception e) {
             return false;

@@ -45,9 +45,8 @@ namespace Gameplay {
             double currentTime = GetCurrentTime();
 
             if (!_checkedForPlayerStats) {
-                double previousTimeStamp = PlayerProgress.Instance.GetPlayerData().LatestTimeStamp;
                 System.DateTime dateTime = new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
-                dateTime = dateTime.AddSeconds(previousTimeStamp);
+                dateTime = dateTime.AddSeconds(previousTime);
 
                 if (dateTime.ToLocalTime().Date != System.DateTime.Today) {
                     Debug.Log("Last session was another day!");
@@ -107,8 +106,7 @@ namespace Gameplay {
         #region PublicMethods
         private int GetCurrentTime() {
 			DateTime epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-			int secondsSinceStart = (int)(DateTime.UtcNow - epoch).TotalSeconds;
-            return secondsSinceStart;
+			return (int)(DateTime.UtcNow - epoch).TotalSeconds;
         }
         #endregion
 
@@ -155,8 +153,7 @@ namespace Gameplay {
 
         private Vector3 GetCameraCenter() {
             Bounds cameraBounds = Misc.CameraUtils.GetCameraBounds();
-            Vector3 boundsCenter = cameraBounds.center;
-            return new Vector3(boundsCenter.x, cameraBounds.center.y, 0);
+            return new Vector3(cameraBounds.center.x, cameraBounds.center.y, 0);
         }
 
         private void GivePlayerReward(double reward) {

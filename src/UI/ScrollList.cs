@@ -224,9 +224,7 @@ namespace UI
                     Mathf.RoundToInt(contentX / _pageWidth),
                     0,
                     _itemRenderers.Count - 1);
-            var item = _itemRenderers[index];
-
-            return item;
+            return _itemRenderers[index];
         }
 
         private void ScrollToItem(
@@ -237,7 +235,7 @@ namespace UI
             // This is the inverse of GetClosestItem. With 4 items and page 420, index 0 gives 840
             // - 210 = 630, which maps back to index 0.
             var x =
-                -(index - ((int) (_itemRenderers.Count / 2f))) * _pageWidth;
+                -(index - _itemRenderers.Count / 2) * _pageWidth;
 
             if (_itemRenderers.Count % 2 == 0)
             {
